@@ -7,6 +7,7 @@ using Fabric.Crashlytics;
 using Fabric;
 using Fabric.Answers;
 using UnityEngine.SceneManagement;
+using static ConstantVariables;
 
 /// <summary>
 /// Persistent singleton that starts every configured ad network once, shows ad sequences by trying
@@ -187,6 +188,8 @@ public class ZalrefenSdk : MonoBehaviour {
 
     public void SetGenderAge(UnityEngine.Analytics.Gender gender, int age)
     {
+        UnityEngine.Analytics.Analytics.SetUserGender(gender);
+        UnityEngine.Analytics.Analytics.SetUserBirthYear(System.DateTime.Now.Year - age);
     }
 
     public string MoreFunURL()

@@ -1,0 +1,23 @@
+// Stand-in for the in-game log viewer (Reporter): collects the log messages and draws the latest
+// of them as GUI labels.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Reporter : MonoBehaviour
+{
+    readonly List<string> logs = new List<string>();
+
+    void Awake() => Application.logMessageReceived += Collect;
+
+    void Collect(string condition, string stackTrace, LogType type)
+    {
+        if (!this) Application.logMessageReceived -= Collect;
+        else logs.Add(type + ": " + condition);
+    }
+
+    public void OnGUIDraw()
+    {
+        for (int i = System.Math.Max(0, logs.Count - 5); i < logs.Count; i++)
+            GUI.Label(new Rect(0, 20 * i, Screen.width, 20), logs[i], new GUIStyle());
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for Save Game Free (BayatGames.SaveGameFree): writes each value as JSON to a file
+// named by its identifier under Application.persistentDataPath, so that it survives a restart.
+using System.IO;
+using System.Text.Json;
+using UnityEngine;
+
+namespace BayatGames.SaveGameFree
+{
+    public static class SaveGame
+    {
+        public static void Save<T>(string identifier, T obj)
+        {
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, identifier), JsonSerializer.Serialize(obj));
+        }
+    }
+}
