@@ -69,7 +69,7 @@ public static class Scenes
     static Color[] Colors(params float[] rgb) =>
         Enumerable.Range(0, rgb.Length / 3).Select(i => new Color(rgb[3 * i], rgb[3 * i + 1], rgb[3 * i + 2])).ToArray();
 
-    static void GamePlay()
+    public static void GamePlay()
     {
         Make("StartValues").AddComponent<SavingStartValues>();
 
