@@ -20,15 +20,22 @@ public static class Host
     {
         string[] words = Split(line);
         if (words.Length == 0) return "";
-        switch (words[0])
+        try
         {
-            case "frames": Engine.RunFrames(int.Parse(words[1])); return "";
-            case "click": return Click(words[1], words.Skip(2).ToArray());
-            case "key": Engine.HoldKey(Enum.Parse<KeyCode>(words[1])); return "";
-            case "release": Engine.ReleaseKey(Enum.Parse<KeyCode>(words[1])); return "";
-            case "load": Engine.LoadScene(words[1]); return "";
-            case "show": return Show();
-            default: return "unknown command: " + words[0] + "\n";
+            switch (words[0])
+            {
+                case "frames": Engine.RunFrames(int.Parse(words[1])); return "";
+                case "click": return Click(words[1], words.Skip(2).ToArray());
+                case "key": Engine.HoldKey(Enum.Parse<KeyCode>(words[1])); return "";
+                case "release": Engine.ReleaseKey(Enum.Parse<KeyCode>(words[1])); return "";
+                case "load": Engine.LoadScene(words[1]); return "";
+                case "show": return Show();
+                default: return "unknown command: " + words[0] + "\n";
+            }
+        }
+        catch (Exception e)
+        {
+            return "error: " + (e.InnerException ?? e).Message + "\n";
         }
     }
 

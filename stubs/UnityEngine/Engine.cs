@@ -112,7 +112,10 @@ namespace UnityEngine
 
         static GameObject Root(GameObject g) => g.transform.parent == null ? g : Root(g.transform.parent.gameObject);
 
-        /// <summary>Calls a method by name, private ones too; null when the type has none.</summary>
+        /// <summary>
+        /// Calls a method by name, private ones too; null when the type has none. As in the
+        /// player, an exception in a script is logged and the frame goes on.
+        /// </summary>
         internal static object Call(object target, string name, params object[] args)
         {
             Type type = target.GetType();
@@ -124,7 +127,11 @@ namespace UnityEngine
                 methods[(type, name, args.Length)] = m;
             }
             try { return m?.Invoke(target, args); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Throw(e.InnerException); throw; }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogError(e.InnerException);
+                return null;
+            }
         }
 
         internal static void Awake(Component c)
@@ -244,7 +251,14 @@ namespace UnityEngine
             while (r.stack.Count > 0)
             {
                 IEnumerator top = r.stack.Peek();
-                if (!top.MoveNext()) { r.stack.Pop(); continue; }
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
+                    return false;
+                }
+                if (!more) { r.stack.Pop(); continue; }
                 if (top.Current is IEnumerator nested) { r.stack.Push(nested); continue; }
                 r.wait = top.Current;
                 r.until = top.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
