@@ -218,7 +218,8 @@ public static class Scenes
         generator.listOfSimple = new List<GameObject>();
         var curve = Make("CurveController").AddComponent<CurveController>();
 
-        GameObject flag = Make("FinishFlag", active: false);
+        // Far ahead until TapToGo places it, so the idle track keeps recycling.
+        GameObject flag = Make("FinishFlag", position: new Vector3(0, 0, 1000), active: false);
         flag.AddComponent<Flag>().simplePart = plain;
         flag.AddComponent<Rigidbody>();
         Box(flag, new Vector3(4, 4, 3));

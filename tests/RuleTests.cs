@@ -130,7 +130,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void WithoutAReadyVideoACrashShowsGameOver()
+    public void WithoutAReadyVideoACrashShowsGameOverWithTheBestDistance()
     {
         try
         {
@@ -141,7 +141,7 @@ public class RuleTests
                 sdk.adSequences = new AdSequence[0];
                 sdk.RewPriority.adSequence = new AdNetwork[0];
             });
-            Start();
+            Start(() => { Preferences.Instance.HighScore = 1000; });
             Frames(10);
             Do("click GameManager.TapToGo");
             Until(() => Find<GameManager>().over);
@@ -149,6 +149,8 @@ public class RuleTests
             Assert.False(Obj("SecondLife"));
             Assert.True(Obj("GameOverPanel"));
             Assert.False(Obj("WatchVideo"));
+            Assert.Contains("text RecordText: BEST", Do("show"));
+            Assert.Contains("text HighScore: 1000", Do("show"));
         }
         finally
         {
