@@ -17,7 +17,8 @@ public class Reporter : MonoBehaviour
 
     public void OnGUIDraw()
     {
-        for (int i = System.Math.Max(0, logs.Count - 5); i < logs.Count; i++)
-            GUI.Label(new Rect(0, 20 * i, Screen.width, 20), logs[i], new GUIStyle());
+        int first = System.Math.Max(0, logs.Count - 5);
+        for (int i = first; i < logs.Count; i++)
+            GUI.Label(new Rect(0, 20 * (i - first), Screen.width, 20), logs[i], new GUIStyle());
     }
 }

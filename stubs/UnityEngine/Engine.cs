@@ -45,7 +45,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject g in objects.ToList()) Kill(g);
-            invokes.Clear(); routines.Clear(); destroys.Clear(); keys.Clear(); labels.Clear(); touching.Clear();
+            invokes.Clear(); routines.Clear(); destroys.Clear(); keys.Clear(); labels.Clear(); touching.Clear(); ids.Clear();
             pendingScene = null;
             DG.Tweening.DOTween.KillAll();
             Advertisements.Advertisement.isInitialized = false;
