@@ -100,9 +100,10 @@ public class EnvironmentGenerator : MonoBehaviour {
 				listOfSimple.Add(temp_part);
 			}
 			temp_part.transform.parent=parent.transform;
-			// In Mode 1 the second-to-last piece spawned gets child 1 enabled.
+			// In Mode 1, at the second-to-last piece, the last plain piece spawned so far gets child
+			// 1, the colour pickup, enabled.
 			if(Preferences.Instance.Mode==1 && generatCount==1){
-				temp_part.transform.GetChild(1).gameObject.SetActive(true);
+				listOfSimple[listOfSimple.Count-1].transform.GetChild(1).gameObject.SetActive(true);
 			}
 		}else{
 			CancelInvoke("Generate");

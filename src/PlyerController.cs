@@ -152,9 +152,9 @@ public class PlyerController : MonoBehaviour
         lastPosition = transform.position;
         currentDistance = Preferences.Instance.LevelStartDistance + (int)lastPosition.z;
 
-        coveredDistance = Preferences.Instance.LevelEndDistance + (int)lastPosition.z;
+        coveredDistance = Preferences.Instance.LevelEndDistance - (int)lastPosition.z;
 
-        txtDistance.text = (coveredDistance - (int)lastPosition.z).ToString();
+        txtDistance.text = (coveredDistance + (int)lastPosition.z).ToString();
         running = true;
 
         slowMotion = false;
@@ -230,11 +230,12 @@ public class PlyerController : MonoBehaviour
         transform.GetChild(1).gameObject.SetActive(true);
         Invoke("ActiveCollider", 0.4f);
         playerSpeed = Preferences.Instance.Speed;
+        rotationSpeed = Preferences.Instance.RotationSpeed;
+        perfect = false;
       
 
         FindObjectOfType<EnvironmentGenerator>().AlignPart();
         environmentGenerator.ChangeAlignPart();
-        perfect = false;
     }
 
 
@@ -328,10 +329,8 @@ public class PlyerController : MonoBehaviour
             case "Gem":
                     GameObject gemParticle = Instantiate(gemCollectParticles, transform.position, gemCollectParticles.transform.rotation);
                     Destroy(gemParticle, 2f);
-                    // Hiding the visual and disabling the collider stops the same gem from scoring
-                    // twice.
-                    other.transform.GetChild(0).gameObject.SetActive(false);
-                    other.transform.GetComponent<BoxCollider>().enabled = false;
+                    // Hiding the gem stops it from scoring twice; recycling and fever show it again.
+                    other.gameObject.SetActive(false);
                     temScore = temScore + 1;
                     txtScore.text = temScore.ToString();
                 

@@ -119,21 +119,16 @@ public class JobTests
     [Fact]
     public void J6_GemsScoreAndColourPickupsMoveToTheNextTheme()
     {
-        Start(() => { Preferences.Instance.ZooningValue = 3; });
+        Start(() => { Preferences.Instance.ZooningValue = 3; Preferences.Instance.Mode = 1; });
         ZooningManager zooning = Find<ZooningManager>();
         Frames(1);
         Assert.Equal(zooning.baseColors[3], zooning.baseMaterial.color);
         Assert.NotEqual(zooning.fogColors[3], RenderSettings.fogColor);
-        Frames(12);
+        Frames(20);
         Assert.Equal(zooning.fogColors[3], RenderSettings.fogColor);
 
         Do("click GameManager.TapToGo");
-        Track.ActivaAllGems();
-        Play(() => Ball.transform.position.z > 16);
-        Assert.Contains("text Score: 5", Do("show"));
-
-        GameObject pickup = Track.listOfSimple[3].transform.GetChild(1).gameObject;
-        pickup.SetActive(true);
+        GameObject pickup = Track.listOfSimple.Single(p => p.transform.GetChild(1).gameObject.activeSelf).transform.GetChild(1).gameObject;
         Play(() => !pickup.activeSelf);
         Assert.Equal(0, Preferences.Instance.ZooningValue);
         Assert.Equal(zooning.baseColors[0], zooning.baseMaterial.color);
@@ -141,6 +136,21 @@ public class JobTests
         Assert.Equal(zooning.baseColors[0], Obj("Background").GetComponent<Image>().color);
         Assert.Equal(zooning.perfectColors[0], Obj("PerfectRing").GetComponent<MeshRenderer>().material.color);
         Play(() => pickup.activeSelf, 601);
+
+        // Early taps make no perfect, so no fever shows the gems: only the gem runs placed on
+        // recycled pieces score, more than one a piece.
+        int score = int.Parse(Ball.txtScore.text);
+        GameObject tapped = null;
+        Until(() =>
+        {
+            if (Track.alignObject != tapped && Find<InputController>().done)
+            {
+                tapped = Track.alignObject;
+                Do("click InputController.AlignNow");
+            }
+            return int.Parse(Ball.txtScore.text) - score > Track.listOfSimple.Count;
+        });
+        Assert.False(Find<GameManager>().over);
     }
 
     [Fact]
@@ -178,8 +188,11 @@ public class JobTests
         Assert.True(Logged("AdMob: rewarded video watched admob-rewarded"));
         Assert.False(Find<GameManager>().over);
         Assert.Contains("panels: Background, GamePlayPanel, ModeButton", Do("show"));
+        Assert.DoesNotContain("PERFECT", Do("show"));
         Assert.False(hit.GetComponent<BoxCollider>().enabled);
+        float roll = Ball.transform.GetChild(0).eulerAngles.x;
         Frames(10);
+        Assert.NotEqual(roll, Ball.transform.GetChild(0).eulerAngles.x);
         Assert.Contains(hit.transform.eulerAngles.y, new[] { 90f, 270f });
         Frames(20);
         Assert.True(hit.GetComponent<BoxCollider>().enabled);
@@ -192,10 +205,11 @@ public class JobTests
     public void J9_PassingTheFinishRaisesTheLevelAndShowsLevelComplete()
     {
         Start();
-        Frames(10);
+        Until(() => Ball.transform.position.z > 50);
         Do("click GameManager.TapToGo");
         Play(() => Find<GameManager>().complete);
         Assert.True(Obj("LevelCompleteText"));
+        Assert.InRange(Preferences.Instance.LevelEndDistance, 100, 101);
         Assert.Equal(2, Preferences.Instance.Level);
         Assert.Equal(0.375f, Preferences.Instance.Speed, 4);
         Assert.Equal(125, Preferences.Instance.RotationSpeed, 3);
@@ -209,6 +223,7 @@ public class JobTests
         Assert.Equal(Obj("CameraTarget").transform.position.z, Obj("Main Camera").transform.position.z, 2);
         Assert.True(Obj("LevelCompletePanel"));
         Assert.Equal("2", Obj("Level").GetComponent<Text>().text);
+        Assert.Equal(Preferences.Instance.LevelEndDistance + "m", Obj("LevelDistance").GetComponent<Text>().text);
         Assert.True(Logged("GameAnalytics: Complete Level Completed 1"));
         Assert.True(Logged("Answers: level start 2"));
     }
@@ -217,14 +232,14 @@ public class JobTests
     public void J10_EndlessModeRunsWithoutFlagAndReplayKeepsOneSdk()
     {
         Start();
-        Frames(5);
+        Frames(60);
         Do("click LevelManager.EndlesLevelMode");
         Frames(1);
         Assert.Equal(1, Preferences.Instance.Mode);
         Assert.False(Obj("ProgressSlider"));
         Assert.True(Obj("EndlessModeIcon"));
         Frames(25);
-        Assert.True(Track.listOfSimple.Concat(Track.listOfHurdles).Single(p => p.transform.position.z == 57).transform.GetChild(1).gameObject.activeSelf);
+        Assert.Single(Track.listOfSimple, p => p.transform.GetChild(1).gameObject.activeSelf);
         Do("click GameManager.TapToGo");
         Assert.False(Obj("FinishFlag"));
         Track.ActivaAllGems();
