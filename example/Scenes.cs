@@ -184,6 +184,7 @@ public static class Scenes
             Make("Icon", b.transform);
             Make("Lock", b.transform);
             Make("Selected", b.transform);
+            b.AddComponent<PlayerButton>().playerName = "Player" + i;
             return b;
         }).ToArray();
         shop.purchaseWindwo = Make("PurchaseWindow", canvas, active: false);

@@ -269,6 +269,7 @@ public class JobTests
         Do("click PlayersManagment.UnlockPlayer Player12");
         Do("click PlayersManagment.BuyCharacter");
         Assert.True(Obj("Message"));
+        Assert.False(Obj("PlayerButton3").GetComponent<Button>().enabled);
         Do("click PlayersManagment.UnlockPlayer Player3");
         Assert.Equal("80", Obj("Price").GetComponent<Text>().text);
         Assert.Equal(120, Preferences.Instance.UnlockScore);
@@ -276,6 +277,9 @@ public class JobTests
         Assert.Equal(20, Preferences.Instance.Score);
         Assert.Equal("1", File.ReadAllText(Path.Combine(Data, "Player3")));
         Assert.False(Obj("PurchaseWindow"));
+        Assert.True(Obj("PlayerButton3").GetComponent<Button>().enabled);
+        Assert.False(Obj("PlayerButton3").transform.GetChild(1).gameObject.activeSelf);
+        Assert.False(Obj("PlayerButton4").GetComponent<Button>().enabled);
 
         Do("click PlayersManagment.SelectPlayer 2");
         Frames(2);

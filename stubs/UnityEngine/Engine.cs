@@ -141,12 +141,30 @@ namespace UnityEngine
             if (c is MonoBehaviour) Call(c, "Awake");
         }
 
-        /// <summary>Awakes the components of an object and its children that are active and not yet awake.</summary>
+        /// <summary>
+        /// Awakes the components of an object and its children that are active and not yet awake,
+        /// then sends OnEnable to each script that was not live.
+        /// </summary>
         internal static void Wake(GameObject g)
         {
             if (!g.activeInHierarchy) return;
-            foreach (Component c in g.components.ToList()) Awake(c);
+            foreach (Component c in g.components.ToList())
+            {
+                Awake(c);
+                if (c is MonoBehaviour m && m.awoken && m.enabled && !m.live)
+                {
+                    m.live = true;
+                    Call(m, "OnEnable");
+                }
+            }
             foreach (Transform child in g.transform.children.ToList()) Wake(child.gameObject);
+        }
+
+        /// <summary>Marks the components of an object and its children no longer live, so they get OnEnable when shown again.</summary>
+        internal static void Sleep(GameObject g)
+        {
+            foreach (Component c in g.components) c.live = false;
+            foreach (Transform child in g.transform.children) Sleep(child.gameObject);
         }
 
         internal static GameObject Clone(GameObject source, Dictionary<Object, Object> map)

@@ -103,6 +103,7 @@ namespace UnityEngine
         {
             active = value;
             if (activeInHierarchy) Engine.Wake(this);
+            else Engine.Sleep(this);
         }
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
@@ -110,7 +111,7 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal bool awoken, started;
+        internal bool awoken, started, live;
 
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
