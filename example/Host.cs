@@ -14,7 +14,7 @@ using UnityEngine.UI;
 public static class Host
 {
     /// <summary>
-    /// frames N | click Type.Method [args] | key KeyCode | release KeyCode | load Scene | show
+    /// frames N | click Type.Method [args] | key KeyCode | release KeyCode | load Scene | show | look Name
     /// </summary>
     public static string Run(string line)
     {
@@ -30,6 +30,7 @@ public static class Host
                 case "release": Engine.ReleaseKey(Enum.Parse<KeyCode>(words[1])); return "";
                 case "load": Engine.LoadScene(words[1]); return "";
                 case "show": return Show();
+                case "look": return Look(words[1]);
                 default: return "unknown command: " + words[0] + "\n";
             }
         }
@@ -73,7 +74,8 @@ public static class Host
 
     /// <summary>
     /// The active panels and texts, the last frame's GUI labels, the ball's and camera's z, the
-    /// current hurdle's z and turn, and the saved preferences.
+    /// current hurdle's z and turn, the engine settings that scripts change, and the saved
+    /// preferences.
     /// </summary>
     static string Show()
     {
@@ -90,8 +92,51 @@ public static class Host
         if (ball) s.AppendLine($"ball {ball.gameObject.name} z {ball.transform.position.z:0.00}, camera z {GameObject.Find("Main Camera").transform.position.z:0.00}");
         EnvironmentGenerator track = UnityEngine.Object.FindObjectOfType<EnvironmentGenerator>();
         if (track && track.alignObject) s.AppendLine($"hurdle z {track.alignObject.transform.position.z:0.00} turn {track.alignObject.transform.eulerAngles.y:0}");
+        s.AppendLine($"engine: timeScale={Value(Time.timeScale)}, fogColor={RenderSettings.fogColor}, sleepTimeout={Screen.sleepTimeout}"
+            + string.Concat(Engine.ShaderGlobals.Select(p => $", {p.Key}={Value(p.Value)}")));
         s.AppendLine("prefs: " + string.Join(", ", typeof(Preferences).GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
             .Select(p => p.Name + "=" + System.Convert.ToString(p.GetValue(Preferences.Instance), CultureInfo.InvariantCulture))));
         return s.ToString();
     }
+
+    /// <summary>
+    /// For every active object of that name, or holding a component of the type of that name: its
+    /// place, each component's public fields and plain properties, and its children, on or off.
+    /// Properties of other types are not read, as reading one (a renderer's material) can change it.
+    /// </summary>
+    static string Look(string name)
+    {
+        var s = new StringBuilder();
+        foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy && (g.name == name || Engine.Components(g).Any(c => c.GetType().Name == name))))
+        {
+            Transform t = g.transform;
+            s.AppendLine($"{g.name} position {t.position} rotation {t.eulerAngles} scale {t.localScale}");
+            foreach (Component c in Engine.Components(g).Where(c => !(c is Transform)))
+            {
+                Type type = c.GetType();
+                IEnumerable<string> fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance)
+                    .Where(f => f.DeclaringType.IsSubclassOf(typeof(Component))).Select(f => f.Name + "=" + Value(f.GetValue(c)));
+                IEnumerable<string> properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                    .Where(p => p.DeclaringType.IsSubclassOf(typeof(Component)) && Plain(p.PropertyType)).Select(p => p.Name + "=" + Value(p.GetValue(c)));
+                s.AppendLine($"  {type.Name}: {string.Join(", ", fields.Concat(properties))}");
+            }
+            if (t.childCount > 0)
+                s.AppendLine("  children: " + string.Join(", ", Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).gameObject)
+                    .Select(child => child.name + (child.activeSelf ? " on" : " off"))));
+        }
+        return s.Length > 0 ? s.ToString() : "no active " + name + "\n";
+    }
+
+    static bool Plain(Type type) => type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(Color) || type == typeof(Vector3);
+
+    /// <summary>A plain value as it is, a material by its colour, a texture by its size, anything else by its type.</summary>
+    static string Value(object value) => value switch
+    {
+        null => "null",
+        UnityEngine.Object o when !o => "null",
+        Material m => m.color.ToString(),
+        Texture2D texture => (texture.bytes?.Length ?? 0) + " bytes",
+        _ when Plain(value.GetType()) => System.Convert.ToString(value, CultureInfo.InvariantCulture),
+        _ => value.GetType().Name,
+    };
 }

@@ -277,9 +277,8 @@ public class JobTests
         Assert.Equal(20, Preferences.Instance.Score);
         Assert.Equal("1", File.ReadAllText(Path.Combine(Data, "Player3")));
         Assert.False(Obj("PurchaseWindow"));
-        Assert.True(Obj("PlayerButton3").GetComponent<Button>().enabled);
-        Assert.False(Obj("PlayerButton3").transform.GetChild(1).gameObject.activeSelf);
-        Assert.False(Obj("PlayerButton4").GetComponent<Button>().enabled);
+        Assert.Contains("Button: interactable=True, enabled=True\n  PlayerButton: playerName=Player3, enabled=True\n  children: Icon on, Lock off", Do("look PlayerButton3"));
+        Assert.Contains("Button: interactable=True, enabled=False", Do("look PlayerButton4"));
 
         Do("click PlayersManagment.SelectPlayer 2");
         Frames(2);

@@ -75,7 +75,7 @@ namespace UnityEngine
 
     public static class Shader
     {
-        static readonly Dictionary<string, float> globals = new Dictionary<string, float>();
+        internal static readonly Dictionary<string, float> globals = new Dictionary<string, float>();
 
         public static void SetGlobalFloat(string name, float value) => globals[name] = value;
 

@@ -41,6 +41,12 @@ namespace UnityEngine
         /// <summary>Host only: every live object, for printing what the screen shows.</summary>
         public static IEnumerable<GameObject> Objects => objects.ToList();
 
+        /// <summary>Host only: an object's components, for printing what it holds.</summary>
+        public static IEnumerable<Component> Components(GameObject g) => g.components.ToList();
+
+        /// <summary>Host only: the shader globals that scripts have set.</summary>
+        public static IReadOnlyDictionary<string, float> ShaderGlobals => Shader.globals;
+
         /// <summary>Host only: clears every object, tween, invoke and service state for a fresh start.</summary>
         public static void Reset()
         {
