@@ -95,7 +95,7 @@ public static class Host
         s.AppendLine($"engine: timeScale={Value(Time.timeScale)}, fogColor={RenderSettings.fogColor}, sleepTimeout={Screen.sleepTimeout}"
             + string.Concat(Engine.ShaderGlobals.Select(p => $", {p.Key}={Value(p.Value)}")));
         s.AppendLine("prefs: " + string.Join(", ", typeof(Preferences).GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
-            .Select(p => p.Name + "=" + System.Convert.ToString(p.GetValue(Preferences.Instance), CultureInfo.InvariantCulture))));
+            .Select(p => p.Name + "=" + Value(p.GetValue(Preferences.Instance)))));
         return s.ToString();
     }
 

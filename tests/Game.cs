@@ -66,13 +66,16 @@ static class Game
         }
     }
 
-    /// <summary>Taps once inside each hurdle's perfect zone, as a good player does.</summary>
-    public static void Play(Func<bool> until, int limit = 3000)
+    /// <summary>
+    /// Taps once for each hurdle: inside its perfect zone, as a good player does, or when early, as
+    /// soon as the last turn has ended, which makes no perfect.
+    /// </summary>
+    public static void Play(Func<bool> until, int limit = 3000, bool early = false)
     {
         GameObject tapped = null;
         Until(() =>
         {
-            if (Ball.perfect && Track.alignObject != tapped)
+            if ((early ? Find<InputController>().done : Ball.perfect) && Track.alignObject != tapped)
             {
                 tapped = Track.alignObject;
                 Do("click InputController.AlignNow");

@@ -140,16 +140,7 @@ public class JobTests
         // Early taps make no perfect, so no fever shows the gems: only the gem runs placed on
         // recycled pieces score, more than one a piece.
         int score = int.Parse(Ball.txtScore.text);
-        GameObject tapped = null;
-        Until(() =>
-        {
-            if (Track.alignObject != tapped && Find<InputController>().done)
-            {
-                tapped = Track.alignObject;
-                Do("click InputController.AlignNow");
-            }
-            return int.Parse(Ball.txtScore.text) - score > Track.listOfSimple.Count;
-        });
+        Play(() => int.Parse(Ball.txtScore.text) - score > Track.listOfSimple.Count, early: true);
         Assert.False(Find<GameManager>().over);
     }
 
