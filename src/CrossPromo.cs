@@ -169,7 +169,8 @@ public class CrossPromo : MonoBehaviour
 			return;
 		}
 
-		if (!www.isDone) {
+		// www is the thumbnail's request, none until a game other than this app is picked.
+		if (www == null || !www.isDone) {
 			Debug.Log ("Zalrefen Int: no ads available");
 			return;
 		} else {

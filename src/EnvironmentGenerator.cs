@@ -47,9 +47,6 @@ public class EnvironmentGenerator : MonoBehaviour {
 		// zero, when Generate cancels itself.
 		InvokeRepeating("Generate", 0, 0.001f);
 		InvokeRepeating("ForGem", 5, 3);
-		// Delayed so that listOfHurdles holds at least one hurdle before index alignPartCount is
-		// read; with too few frames elapsed or no hurdle spawned this throws.
-		Invoke("AsignFirstAlignPart", 0.1f);
 		hurdleNow=hurdleValue;
 	}
 
@@ -92,6 +89,10 @@ public class EnvironmentGenerator : MonoBehaviour {
 			if(adtoList){
 				adtoList=false;
 				listOfHurdles.Add(temp_part);
+				// The first hurdle spawned is the first align part.
+				if(listOfHurdles.Count==1){
+					AsignFirstAlignPart();
+				}
 				// Hurdles are tilted 90 degrees on z; AlignPart keeps z at 90 when it rotates them
 				// around y.
 				temp_part.transform.eulerAngles=new Vector3(0f, 0f, 90f);

@@ -288,7 +288,7 @@ public class PlyerController : MonoBehaviour
                 {
                     Preferences.Instance.Score = temScore;
                 }
-                GameObject gameOverParticle = Instantiate(gameOverParticles, transform.position,new Quaternion(-90,0,0,0));
+                GameObject gameOverParticle = Instantiate(gameOverParticles, transform.position,Quaternion.Euler(-90,0,0));
                
                 running = false;
              
@@ -320,7 +320,7 @@ public class PlyerController : MonoBehaviour
                 // The pickup is hidden now and shown again 10 s later by AcitveColor.
                 Invoke("AcitveColor", 10f);
                 other.gameObject.SetActive(false);
-                GameObject colorParticle = Instantiate(colorParticles, transform.position, new Quaternion(-90, 0, 0, 0));
+                GameObject colorParticle = Instantiate(colorParticles, transform.position, Quaternion.Euler(-90, 0, 0));
                 Destroy(colorParticle, 2f);
                 zooningManager.ChangeColors();
 

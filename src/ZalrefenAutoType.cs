@@ -12,6 +12,8 @@ public class ZalrefenAutoType : MonoBehaviour
 	{
 		message = messg;
 		txt.text = string.Empty;
+		// One message at a time: a new one stops the typing of the last.
+		StopAllCoroutines();
 		StartCoroutine(TypeText(txt));
 	}
 

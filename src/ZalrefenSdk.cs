@@ -100,7 +100,7 @@ public class ZalrefenSdk : MonoBehaviour {
     private void Awake()
     {
         bundleIdentifier = Application.identifier;
-        if(_instance == null) {
+        if(_instance == null || _instance == this) {
             _instance = this;
             initialize();
             DontDestroyOnLoad(this);
@@ -308,6 +308,7 @@ public class ZalrefenSdk : MonoBehaviour {
                 currNetwork = currentSeq.adSequence[currentSeq.Count];
                 // Each entry gets at most one attempt, wrapping modulo the length. With three
                 // entries where 0 and 1 fail, index 2 is tried. If all fail, nothing is shown.
+                // A network that throws has failed too.
                 for (int tryCount = 0; tryCount < currentSeq.adSequence.Length; tryCount++)
                 {
                     try
@@ -328,6 +329,8 @@ public class ZalrefenSdk : MonoBehaviour {
                     {
                         Debug.Log(e,this);
                         Crashlytics.RecordCustomException("showAdnetwork", "at ZalrefenSDK.cs", e.ToString());
+                        currentSeq.Count = (currentSeq.Count + 1) % currentSeq.adSequence.Length;
+                        currNetwork = currentSeq.adSequence[currentSeq.Count];
                     }
                 }
             }
@@ -544,12 +547,12 @@ public class ZalrefenSdk : MonoBehaviour {
     }
 
     /// <summary>
-    /// Acts only once a bannerView exists; the init flag keeps initializeAdmobBanner from
-    /// requesting a second banner.
+    /// Requests the banner first when none was requested at start; the init flag keeps
+    /// initializeAdmobBanner from requesting a second banner.
     /// </summary>
     public void ShowBanner()
     {
-        if (adMob != null && adMob.bannerView != null)
+        if (adMob != null)
         {
             initializeAdmobBanner();
             adMob.ShowAdmobBanner();

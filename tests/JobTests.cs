@@ -84,6 +84,11 @@ public class JobTests
         Until(() => Track.alignObject != first);
         Assert.Same(Track.listOfHurdles[1], Track.alignObject);
         Assert.False(Find<GameManager>().over);
+
+        // A saved gap of 8 puts the first hurdle past the sixth frame; it still becomes the first to turn.
+        Start(() => { Preferences.Instance.SaveValues = 1; Preferences.Instance.HurdleValue = 8; });
+        Frames(20);
+        Assert.Same(Track.listOfHurdles[0], Track.alignObject);
     }
 
     [Fact]
@@ -307,12 +312,20 @@ public class JobTests
         foreach (string line in new[] { "AdMob: banner hidden admob-banner", "AdMob: banner shown admob-banner", "GameAnalytics: design Shop", "Facebook: Shop",
             "Answers: Shop", "GameAnalytics: Fail Level Fail3", "Facebook: Level Fail 3", "Unity Analytics: gender Female", "Unity Analytics: birth year " + (System.DateTime.Now.Year - 30) })
             Assert.True(Logged(line), line);
+
+        // A network that throws, here an unassigned one, is passed over like one with no ad.
+        ZalrefenSdk.Instance.fbInterstitialAd = null;
+        for (int i = 0; i < 3; i++) Do("click ZalrefenSdk.ShowSequence 0");
+        Assert.True(Logged("Unity Ads: showing video"));
     }
 
     [Fact]
     public void J13_CrossPromoShowsTheNextGameAboveEveryCanvas()
     {
         Start();
+        Until(() => Logged("name matched intersitial"));
+        Do("click TestPromo.btnZalrefenShowAds");
+        Assert.True(Logged("Zalrefen Int: no ads available"));
         Frames(3);
         CrossPromo promo = Find<CrossPromo>();
         Assert.Equal("Sky Hop", Obj("_t8t_title").GetComponent<Text>().text);

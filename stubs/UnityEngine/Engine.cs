@@ -270,6 +270,8 @@ namespace UnityEngine
             return new Coroutine();
         }
 
+        internal static void StopRoutines(MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
+
         static bool Step(Routine r)
         {
             while (r.stack.Count > 0)

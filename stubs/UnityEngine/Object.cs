@@ -138,6 +138,8 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.Run(this, routine);
 
         public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Call(this, methodName));
+
+        public void StopAllCoroutines() => Engine.StopRoutines(this);
     }
 
     public class Transform : Component
