@@ -8,7 +8,7 @@ public class Flag : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 		if(other.tag=="ChangeObject"){
 		other.transform.GetChild(2).gameObject.SetActive(false);
-		GameObject spawnedPart=Instantiate(simplePart, other.transform.position, simplePart.transform.rotation);
+		Instantiate(simplePart, other.transform.position, simplePart.transform.rotation);
 		Destroy(other.gameObject);
 		}
 	}

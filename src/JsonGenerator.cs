@@ -51,8 +51,7 @@ public class JsonGenerator : MonoBehaviour
     {
         if (GamesList.AllBundleIds.Length > 0 && GamesList.Adsequence.Length > 0)
         {
-             string Jjj = JsonUtility.ToJson(GamesList);
-            return Jjj;
+            return JsonUtility.ToJson(GamesList);
         }
         else
         {

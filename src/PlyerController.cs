@@ -288,7 +288,7 @@ public class PlyerController : MonoBehaviour
                 {
                     Preferences.Instance.Score = temScore;
                 }
-                GameObject gameOverParticle = Instantiate(gameOverParticles, transform.position,Quaternion.Euler(-90,0,0));
+                Instantiate(gameOverParticles, transform.position,Quaternion.Euler(-90,0,0));
                
                 running = false;
              
