@@ -116,7 +116,7 @@ public class CrossPromo : MonoBehaviour
 							Debug.Log (e, this);	
 						}
 
-					if (link.Contains (Application.identifier.ToString ())) {
+					if (link.Contains (Application.identifier)) {
 						Debug.Log ("name matched intersitial");
 						requestZalrefenAds ();
 						return;

@@ -229,7 +229,7 @@ public class ZalrefenSdk : MonoBehaviour {
 
             // ZalrefenCrossPromo must be assigned. The copy is parented here so it shares this
             // object's scene-surviving lifetime.
-            GameObject zalrefenCP = (GameObject)Instantiate(ZalrefenCrossPromo, Vector3.zero, Quaternion.identity);
+            GameObject zalrefenCP = Instantiate(ZalrefenCrossPromo, Vector3.zero, Quaternion.identity);
             zalrefenCP.transform.SetParent(this.transform);
             crossPromo = zalrefenCP.GetComponentInChildren<CrossPromo>();
 
