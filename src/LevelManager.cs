@@ -13,7 +13,7 @@ public class LevelManager : MonoBehaviour {
 	bool completed;
 	public GameObject target;
 	public float speedIncreaseDecreaseValue=5;
-	float twentyFiveIncrease=25;
+	float distanceIncrease=25;
 
 	// Use this for initialization
 	void Start () {
@@ -29,9 +29,9 @@ public class LevelManager : MonoBehaviour {
 		}
 		// Levels above 10 grow track distance by 15% per level instead of 25%.
 		if(Preferences.Instance.Level<=10){
-			twentyFiveIncrease=25;
+			distanceIncrease=25;
 		}else{
-			twentyFiveIncrease=15;
+			distanceIncrease=15;
 		}
 	}
 
@@ -92,22 +92,22 @@ public class LevelManager : MonoBehaviour {
 		// or below 0.7.
 		if(Preferences.Instance.Speed>0.7f){
 		float currentSpeed=Preferences.Instance.Speed;
-		float increaseValue=(currentSpeed / 100f) *15f;
-		Preferences.Instance.Speed-=increaseValue;
+		float decreaseValue=(currentSpeed / 100f) *15f;
+		Preferences.Instance.Speed-=decreaseValue;
 		float currentRotationSpeed=Preferences.Instance.RotationSpeed;
-		float increaseValue2=(currentRotationSpeed / 100f) *15f;
-		Preferences.Instance.RotationSpeed-=increaseValue2;
+		float rotationDecreaseValue=(currentRotationSpeed / 100f) *15f;
+		Preferences.Instance.RotationSpeed-=rotationDecreaseValue;
 		// Hurdle turn duration grows 2% only while under 0.1, making turns slower.
 		if(Preferences.Instance.HurdleRotationSpeed<0.1f){
 		float currentHurdleRotationSpeed=Preferences.Instance.HurdleRotationSpeed;
-		float increaseValue3=(currentHurdleRotationSpeed / 100f) *2;
-		Preferences.Instance.HurdleRotationSpeed+=increaseValue3;
+		float hurdleIncreaseValue=(currentHurdleRotationSpeed / 100f) *2;
+		Preferences.Instance.HurdleRotationSpeed+=hurdleIncreaseValue;
 		}
 		}
 	}
 
 	void SpeedComplexity(){
-		if(!once==true){
+		if(!once){
 		// Speed and rotation speed rise 25% per level while speed is below 2, e.g. 1.6 becomes
 		// 2.0.
 		if(Preferences.Instance.Speed<2){
@@ -121,23 +121,23 @@ public class LevelManager : MonoBehaviour {
 	}
 	
 	void RotationSpeedComplexity(){
-		float currentSpeed=Preferences.Instance.RotationSpeed;
-		float increaseValue=(currentSpeed / 100f) *25f;
+		float currentRotationSpeed=Preferences.Instance.RotationSpeed;
+		float increaseValue=(currentRotationSpeed / 100f) *25f;
 		Preferences.Instance.RotationSpeed+=increaseValue;
 	}
 	
 	void HurdleRotationSpeedComplexity(){
 		// Shortens the hurdle turn duration by 2% while it exceeds 0.01.
 		if(Preferences.Instance.HurdleRotationSpeed>0.01f){
-		float currentSpeed=Preferences.Instance.HurdleRotationSpeed;
-		float increaseValue=(currentSpeed / 100f) *2;
-		Preferences.Instance.HurdleRotationSpeed-=increaseValue;
+		float currentHurdleRotationSpeed=Preferences.Instance.HurdleRotationSpeed;
+		float decreaseValue=(currentHurdleRotationSpeed / 100f) *2;
+		Preferences.Instance.HurdleRotationSpeed-=decreaseValue;
 		}
 	}
 
 	void DistanceComplexity(){
 		float currentDistance=Preferences.Instance.LevelStartDistance;
-		float addValue=(currentDistance / 100f) *twentyFiveIncrease;
+		float addValue=(currentDistance / 100f) *distanceIncrease;
 		// Truncated to int, so small distances can stop growing, e.g. 3 * 25% adds 0.
 		Preferences.Instance.LevelStartDistance+=(int)addValue;
 	}
