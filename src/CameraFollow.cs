@@ -29,8 +29,8 @@ public class CameraFollow : MonoBehaviour
         Vector3 start = this.transform.position;
         while (t < 1) {
             t += Time.deltaTime;
-            // Keeps the current x and y and trails the target by 10 units on z.
-            transform.position = Vector3.Lerp(start, new Vector3(transform.position.x, transform.position.y, target.transform.position.z-10), t * smoothTime);
+            // Keeps the current x and y and trails the target by backDistance on z.
+            transform.position = Vector3.Lerp(start, new Vector3(transform.position.x, transform.position.y, target.transform.position.z+backDistance), t * smoothTime);
             if (t >= 1) {
                 again = false;
             }
