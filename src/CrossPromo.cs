@@ -51,22 +51,22 @@ public class CrossPromo : MonoBehaviour
 		thisCanv.enabled = false;
 		this.GetComponent<CanvasGroup> ().alpha = 0;
 
-		WWW www;
+		WWW xmlRequest;
 		if (Application.platform == RuntimePlatform.Android) {
-			www = new WWW (crossPromoXMLUrlAndroid);
+			xmlRequest = new WWW (crossPromoXMLUrlAndroid);
 		} else if (Application.platform == RuntimePlatform.IPhonePlayer) {
-			www = new WWW (crossPromoXMLUrlIOS);
+			xmlRequest = new WWW (crossPromoXMLUrlIOS);
 		} else {
-			www = new WWW (crossPromoXMLUrlWeb);
+			xmlRequest = new WWW (crossPromoXMLUrlWeb);
 		}
 
-		yield return www;
+		yield return xmlRequest;
 
-		if (www.error == null) {
+		if (xmlRequest.error == null) {
 			XmlDocument xmlDoc = new XmlDocument (); 
 			xmlDoc.XmlResolver = null;
 
-			xmlDoc.LoadXml (www.text);
+			xmlDoc.LoadXml (xmlRequest.text);
 
 			try {
 		    ProcessGamesCount (xmlDoc.SelectNodes ("games/count"));
@@ -82,7 +82,7 @@ public class CrossPromo : MonoBehaviour
 
 			network = true;
 		} else {
-			Debug.Log ("Zalrefen Interstitial ERROR: " + www.error);
+			Debug.Log ("Zalrefen Interstitial ERROR: " + xmlRequest.error);
 		}
 
 	}

@@ -203,8 +203,8 @@ public class PlyerController : MonoBehaviour
         perfectText.SetActive(true);
         perfectCount++;
         perfectText.GetComponent<Text>().text = "PERFECT X" + perfectCount;
-        GameObject perfect = Instantiate(perfectParticles, transform.position, new Quaternion(0, 0, 0, 0));
-        Destroy(perfect, 2f);
+        GameObject perfectParticle = Instantiate(perfectParticles, transform.position, new Quaternion(0, 0, 0, 0));
+        Destroy(perfectParticle, 2f);
         Invoke("HidePerfect", 0.5f);
 
         if (perfectCount == 3)
